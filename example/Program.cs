@@ -12,6 +12,9 @@ public static class Game
 
 	static bool loaded;
 
+	// A thrown ball is the copy of a prefab that carries Smoke.
+	public static GameObject NewestBall => Host.objects.LastOrDefault( o => o.GetComponent<Smoke>() );
+
 	public static void Main()
 	{
 		Start();
@@ -57,7 +60,7 @@ public static class Game
 				Press( number[0], number[1], number[2] );
 				break;
 			case "hit" when target:
-				GameObject ball = Host.objects.LastOrDefault( o => o.GetComponent<Smoke>() );
+				GameObject ball = NewestBall;
 				if ( !ball )
 				{
 					Console.WriteLine( "no ball thrown" );
@@ -193,7 +196,7 @@ public static class Game
 	{
 		string[] keys = { "ballsleft", "points", "canfall", "ifgetball", "best1", "best2", "best3" };
 		GameObject light = GameObject.Find( "Main Light" ), cube = GameObject.Find( "PowerCube" );
-		GameObject ball = Host.objects.LastOrDefault( o => o.GetComponent<Smoke>() );
+		GameObject ball = NewestBall;
 		AudioSource music = Host.objects.Where( o => o.GetComponent<Music>() ).Select( o => o.GetComponent<AudioSource>() ).FirstOrDefault();
 		return string.Format( CultureInfo.InvariantCulture,
 			"level {0} | {1}\n  {2}\n  light {3} | timeScale {4:0.00}{5}\n  ball {6}\n  effects: {7}\n  music {8}",

@@ -503,7 +503,7 @@ namespace UnityEngine
 			return new GameObject( name, false );
 		}
 
-		// Starts a new scene: no objects, no stored values, time at 0.
+		// Starts a new run: no objects, no stored values, time at 0.
 		public static void Reset()
 		{
 			objects.Clear();

@@ -26,7 +26,7 @@ public abstract class Play
 
 	protected static int Pref( string key ) => PlayerPrefs.GetInt( key );
 
-	protected static GameObject Ball => Host.objects.LastOrDefault( o => o.GetComponent<Smoke>() );
+	protected static GameObject Ball => Game.NewestBall;
 
 	protected static Light MainLight => GameObject.Find( "Main Light" ).light;
 
