@@ -209,9 +209,10 @@ public static class Game
 			!ball ? "-" : ball.name + " velocity " + (ball.GetComponent<Rigidbody>() ? Show( ball.GetComponent<Rigidbody>().velocity ) : "(its Rigidbody is gone)")
 				+ " sounds: " + string.Join( ",", ball.GetComponent<AudioSource>().playedOnce.Select( c => c.name ) ),
 			string.Join( ",", Host.objects.Where( o => o.name.StartsWith( "explosion" ) ).Select( o => o.name ) ),
-			!music ? "-" : string.Format( CultureInfo.InvariantCulture, "{0} playing={1} loop={2} volume={3:0.0} sources playing it: {4}",
+			!music ? "-" : string.Format( CultureInfo.InvariantCulture, "{0} playing={1} loop={2} volume={3:0.0} sources playing it: {4} music objects: {5}",
 				music.clip?.name ?? "-", music.isPlaying, music.loop, music.volume,
-				Host.objects.Select( o => o.GetComponent<AudioSource>() ).Count( s => s && s.isPlaying && s.clip == music.clip ) ) );
+				Host.objects.Select( o => o.GetComponent<AudioSource>() ).Count( s => s && s.isPlaying && s.clip == music.clip ),
+				Host.objects.Count( o => o.GetComponent<Music>() ) ) );
 	}
 
 	static string Show( Vector3 v )

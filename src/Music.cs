@@ -26,7 +26,13 @@ public class Music : MonoBehaviour
 
 	public virtual void  Awake()
 	{
-		// Kept across scene loads so the track plays on between levels.
+		// The first one is kept across scene loads so the track plays on between levels; the copy
+		// that each later load of its scene brings is removed.
+		if ( AudioBegin )
+		{
+			Destroy( gameObject );
+			return;
+		}
 		DontDestroyOnLoad( gameObject );
 		SoundSource = ((AudioSource)gameObject.AddComponent( typeof(AudioSource) ));
 		SoundSource.loop = true;

@@ -257,6 +257,6 @@ public class MusicTests : Play
 		Assert.Equal( "music", track.clip.name );
 		Assert.True( track.loop );
 		Assert.Equal( 0.8f, track.volume );
-		Assert.Equal( 2, Host.objects.Count( o => o.GetComponent<Music>() ) );
+		Assert.Single( Host.objects, o => o.GetComponent<Music>() );
 	}
 }
